@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.Rendering;
+
+/// <summary>
+/// Both serialization callbacks are empty, so value and index are stored as they are.
+/// </summary>
+public class AmmoData<TValue> : ISerializationCallbackReceiver
+{
+    [SerializeField]
+    TValue value;
+
+    [SerializeField]
+    int index;
+
+    AmmoData (int value)
+    {
+        this.index = value;
+    }
+
+    public void OnBeforeSerialize()
+    {
+
+    }
+
+    public void OnAfterDeserialize()
+    {
+
+    }
+}
