@@ -91,6 +91,10 @@ public GameObject getplayer
         player = GameObject.FindGameObjectWithTag("Player");
         pm = player.GetComponent<PlayerMovment>();
         agent = GetComponent<NavMeshAgent>();
+        // The level scales health and armor once, here; the extensions still get it every frame.
+        creatureLevel = pm.playerLevel * pm.difficulty;
+        sHealth.setCreatureLevel(creatureLevel);
+        if (sArmor != null) { sArmor.setCreatureLevel(creatureLevel); }
 
         try { //extenshions
             extenshions = this.GetComponents<extenshion>();
@@ -121,8 +125,6 @@ public GameObject getplayer
     {
         //level related code
         creatureLevel = pm.playerLevel * pm.difficulty;
-        sHealth.setCreatureLevel(creatureLevel);
-        if (sArmor != null) { sArmor.setCreatureLevel(creatureLevel); }
 
 
         // Once TurnHostile sets campShutDown, detection and waiting are skipped and the enemy only

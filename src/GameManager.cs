@@ -15,7 +15,7 @@ public class GameManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        groundMask = LayerMask.NameToLayer(LayerMask.LayerToName(7));
+        groundMask = LayerMask.GetMask(LayerMask.LayerToName(7));
     }
 
     // Update is called once per frame

@@ -213,8 +213,9 @@ public class NewInv : invSavable
             }
             else
             {
-                storedAmmo[cGun_s.getammosort] += cGun_s.clip - storedAmmo[cGun_s.getammosort];
-                cGun_s.clip = math.abs(cGun_s.clip - storedAmmo[cGun_s.getammosort]);
+                int refill = math.min(storedAmmo[cGun_s.getammosort], clip_max - cGun_s.clip);
+                storedAmmo[cGun_s.getammosort] -= refill;
+                cGun_s.clip += refill;
             }
             
         }

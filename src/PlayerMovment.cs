@@ -475,7 +475,7 @@ public class PlayerMovment : MonoBehaviour, IDataPersistence
                         interactTarget.playerInteraction = true;
                     }
     
-                    text.text = interactTarget.InteractionName + " (" + GameManager.Interact_data.ToString() + "\n\n" + interactTarget.InteractionDescription;
+                    text.text = interactTarget.InteractionName + " (" + GameManager.Interact_data.ToString() + ")\n\n" + interactTarget.InteractionDescription;
                 }
                 else
                 {

@@ -38,8 +38,8 @@ public class extenshion_animator : MonoBehaviour
         } catch { }
     }
     /// <summary>
-    /// These methods are reached by name through BroadcastMessage from the extensions, so renaming
-    /// any of them silently breaks the animations.
+    /// These methods are reached by name through BroadcastMessage from the enemy and its
+    /// extensions, so renaming any of them silently breaks the animations.
     /// </summary>
     public void attacking()
     {
@@ -51,7 +51,7 @@ public class extenshion_animator : MonoBehaviour
         resettriggers();
         animator.SetTrigger("explode");
     }
-    public void die()
+    public void death()
     {
         resettriggers();
         animator.SetTrigger("die");

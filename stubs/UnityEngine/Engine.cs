@@ -101,6 +101,7 @@ namespace UnityEngine
         {
             Debug.Log("Loading scene " + index);
             scenes[index]();
+            DestroyPending();
         }
 
         static void DestroyPending()

@@ -201,5 +201,6 @@ namespace Unity.Mathematics
     public static class math
     {
         public static int abs(int x) { return System.Math.Abs(x); }
+        public static int min(int x, int y) { return System.Math.Min(x, y); }
     }
 }

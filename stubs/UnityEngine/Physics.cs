@@ -194,6 +194,7 @@ namespace UnityEngine
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             foreach (Rigidbody rb in Engine.components.OfType<Rigidbody>().Where(r => !r.destroyed && r.gameObject.activeInHierarchy && !r.isKinematic).ToList())
             {
+                Depenetrate(rb, colliders, bodyOf);
                 if (rb.useGravity) rb.velocity += gravity * dt;
                 Vector3 move = rb.velocity * dt;
                 float length = move.magnitude;
@@ -248,6 +249,23 @@ namespace UnityEngine
                 }
             }
             touching = now;
+        }
+
+        /// <summary>Pushes a body out of the solid colliders it sinks into, along the shallowest axis.</summary>
+        static void Depenetrate(Rigidbody rb, List<Collider> colliders, Dictionary<Collider, Rigidbody> bodyOf)
+        {
+            foreach (Collider own in colliders.Where(c => bodyOf[c] == rb && !c.isTrigger))
+                foreach (Collider other in colliders.Where(c => bodyOf[c] != rb && !c.isTrigger))
+                {
+                    Bounds a = own.bounds, b = other.bounds;
+                    Vector3 gap = a.center - b.center;
+                    Vector3 depth = a.extents + b.extents - new Vector3(Math.Abs(gap.x), Math.Abs(gap.y), Math.Abs(gap.z));
+                    if (depth.x <= 1e-3f || depth.y <= 1e-3f || depth.z <= 1e-3f) continue;
+                    Vector3 push = depth.y <= depth.x && depth.y <= depth.z ? new Vector3(0, gap.y < 0 ? -depth.y : depth.y, 0)
+                        : depth.x <= depth.z ? new Vector3(gap.x < 0 ? -depth.x : depth.x, 0, 0)
+                        : new Vector3(0, 0, gap.z < 0 ? -depth.z : depth.z);
+                    rb.transform.position += push;
+                }
         }
 
         static (Collider, Collider) Pair(Collider a, Collider b)
