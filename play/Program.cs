@@ -13,7 +13,8 @@ public static class Program
     {
         Scenes.Register();
         EngineHost.LoadScene(0);
-        EngineHost.Frame();
+        // The menu hides its buttons for its first frame and shows them on the second.
+        Frames(2);
         string line;
         while (!EngineHost.Quitting && (line = Console.ReadLine()) != null)
         {
