@@ -82,6 +82,7 @@ public class InvManager : MonoBehaviour
         // Each type list has its own try, so an exception in one still lets the later lists spawn.
         try
         {
+            gunListLGO = new GameObject[gunListL.Length];
             for (int i = 0; i < gunListL.Length; i++)
             {
                 gunListLGO[i] = Instantiate(gunListL[i].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
@@ -93,6 +94,7 @@ public class InvManager : MonoBehaviour
         }
         try
         {
+            gunListMGO = new GameObject[gunListM.Length];
             for (int i = 0; i < gunListM.Length; i++)
             {
                 gunListMGO[i] = Instantiate(gunListM[i].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
@@ -104,6 +106,7 @@ public class InvManager : MonoBehaviour
         }
         try
         {
+            gunListHGO = new GameObject[gunListH.Length];
             for (int i = 0; i < gunListH.Length; i++)
             {
                 gunListHGO[i] = Instantiate(gunListH[i].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
@@ -115,6 +118,7 @@ public class InvManager : MonoBehaviour
         }
         try
         {
+            gunListSGO = new GameObject[gunListS.Length];
             for (int i = 0; i < gunListS.Length; i++)
             {
                 gunListSGO[i] = Instantiate(gunListS[i].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
@@ -126,6 +130,7 @@ public class InvManager : MonoBehaviour
         }
         try
         {
+            gunListGGO = new GameObject[gunListG.Length];
             for (int i = 0; i < gunListG.Length; i++)
             {
                 gunListGGO[i] = Instantiate(gunListG[i].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
@@ -137,6 +142,7 @@ public class InvManager : MonoBehaviour
         }
         try
         {
+            gunListUGO = new GameObject[gunListU.Length];
             for (int i = 0; i < gunListU.Length; i++)
             {
                 gunListUGO[i] = Instantiate(gunListU[i].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
@@ -148,6 +154,7 @@ public class InvManager : MonoBehaviour
         }
         try
         {
+            gunListMeleeGO = new GameObject[gunListMelee.Length];
             for (int i = 0; i < gunListMelee.Length; i++)
             {
                 gunListMeleeGO[i] = Instantiate(gunListMelee[i].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
@@ -159,39 +166,39 @@ public class InvManager : MonoBehaviour
         }
     }
 
-    private void sortBrain(GunRef[] gunRefs, int num, GameObject[] gunRefsGO)
+    private void sortBrain(ref GunRef[] gunRefs, int num, ref GameObject[] gunRefsGO)
     {
-        gunRefs = new GunRef[gunRefs.Length + 1];
-        gunRefsGO = new GameObject[gunRefsGO.Length + 1];
-        gunRefs[gunRefs.Length] = gunList[num];
+        System.Array.Resize(ref gunRefs, (gunRefs == null ? 0 : gunRefs.Length) + 1);
+        System.Array.Resize(ref gunRefsGO, gunRefs.Length);
+        gunRefs[gunRefs.Length - 1] = gunList[num];
         GameObject spawned = Instantiate(gunList[num].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
-        gunRefsGO[gunRefsGO.Length] = spawned;
+        gunRefsGO[gunRefsGO.Length - 1] = spawned;
     }
 
     //sort guns into lists by type
     private void sortGuns()
     {
-        for (int i = 0; i == gunList.Length; i++)
+        for (int i = 0; i < gunList.Length; i++)
         {
             if (gunList[i].sort == GameManager.gunsort.light)
             {
-                sortBrain(gunListL, i, gunListLGO);
+                sortBrain(ref gunListL, i, ref gunListLGO);
             }
             else if (gunList[i].sort == GameManager.gunsort.medium)
             {
-                sortBrain(gunListM, i, gunListMGO);
+                sortBrain(ref gunListM, i, ref gunListMGO);
             }
             else if (gunList[i].sort == GameManager.gunsort.heavy)
             {
-                sortBrain(gunListH, i, gunListHGO);
+                sortBrain(ref gunListH, i, ref gunListHGO);
             }
             else if (gunList[i].sort == GameManager.gunsort.grenade)
             {
-                sortBrain(gunListG, i, gunListGGO);
+                sortBrain(ref gunListG, i, ref gunListGGO);
             }
             else if (gunList[i].sort == GameManager.gunsort.melee)
             {
-                sortBrain(gunListMelee, i, gunListMeleeGO);
+                sortBrain(ref gunListMelee, i, ref gunListMeleeGO);
             }
         }
     }
