@@ -251,11 +251,11 @@ namespace UnityEngine
             touching = now;
         }
 
-        /// <summary>Pushes a body out of the solid colliders it sinks into, along the shallowest axis.</summary>
+        /// <summary>Pushes a body out of the static solid colliders it sinks into, along the shallowest axis.</summary>
         static void Depenetrate(Rigidbody rb, List<Collider> colliders, Dictionary<Collider, Rigidbody> bodyOf)
         {
             foreach (Collider own in colliders.Where(c => bodyOf[c] == rb && !c.isTrigger))
-                foreach (Collider other in colliders.Where(c => bodyOf[c] != rb && !c.isTrigger))
+                foreach (Collider other in colliders.Where(c => bodyOf[c] == null && !c.isTrigger))
                 {
                     Bounds a = own.bounds, b = other.bounds;
                     Vector3 gap = a.center - b.center;
