@@ -68,22 +68,9 @@ public static class Program
         }
     }
 
-    /// <summary>The first object of that name, inactive ones under an active parent included.</summary>
     static GameObject FindAny(string name)
     {
-        return Object.FindObjectsOfType<Transform>().Select(t => Under(t, name)).FirstOrDefault(g => g != null)
-            ?? throw new ArgumentException("no object named " + name);
-    }
-
-    static GameObject Under(Transform t, string name)
-    {
-        if (t.name == name) return t.gameObject;
-        for (int i = 0; i < t.childCount; i++)
-        {
-            GameObject found = Under(t.GetChild(i), name);
-            if (found != null) return found;
-        }
-        return null;
+        return Scenes.Find(name) ?? throw new ArgumentException("no object named " + name);
     }
 
     static void ShowScreen()

@@ -56,22 +56,7 @@ public static class World
         EngineHost.Mouse(0, 0);
     }
 
-    /// <summary>Finds an object by name, inactive ones under an active parent included.</summary>
-    public static GameObject Find(string name)
-    {
-        return Object.FindObjectsOfType<Transform>().Select(t => Under(t, name)).FirstOrDefault(g => g != null);
-    }
-
-    static GameObject Under(Transform t, string name)
-    {
-        if (t.name == name) return t.gameObject;
-        for (int i = 0; i < t.childCount; i++)
-        {
-            GameObject found = Under(t.GetChild(i), name);
-            if (found != null) return found;
-        }
-        return null;
-    }
+    public static GameObject Find(string name) { return Scenes.Find(name); }
 
     public static T Get<T>(string name) { return Find(name).GetComponentInChildren<T>(); }
 
