@@ -35,6 +35,7 @@ namespace UnityEngine
             if (m == null) return;
             try { m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }); }
             catch (TargetInvocationException e) { Debug.LogError(e.InnerException.ToString()); }
+            catch (ArgumentException e) { Debug.LogError(name + ": " + e.Message); }
         }
 
         internal static void Awaken(GameObject root)
@@ -250,7 +251,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, W, A, S, D, Q, E, R, F, C, X, Space, LeftShift, LeftControl, Escape, Home, End,
+        W, A, S, D, Q, E, R, F, C, X, Space, LeftShift, LeftControl, Escape, Home, End,
         Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, Mouse0, Mouse1
     }
 

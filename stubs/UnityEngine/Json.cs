@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -37,7 +36,9 @@ namespace UnityEngine
             if (type == typeof(string)) return JsonValue.Create((string)value ?? "");
             if (type.IsEnum) return JsonValue.Create(Convert.ToInt64(value));
             if (type == typeof(bool)) return JsonValue.Create((bool)value);
-            if (type.IsPrimitive) return JsonNode.Parse(Convert.ToString(value, CultureInfo.InvariantCulture) is string s && (s.Contains("E") || s.Contains("N") || s.Contains("I")) ? "0" : Convert.ToString(value, CultureInfo.InvariantCulture));
+            if (value is float single && !float.IsFinite(single)) value = 0f;
+            if (value is double number && !double.IsFinite(number)) value = 0d;
+            if (type.IsPrimitive) return JsonSerializer.SerializeToNode(value, type);
             if (IsList(type))
             {
                 JsonArray array = new JsonArray();
