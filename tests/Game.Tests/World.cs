@@ -64,13 +64,5 @@ public static class World
 
     public static string Text(string name) { return Get<TMPro.TextMeshProUGUI>(name).text; }
 
-    public static object Field(object target, string field)
-    {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-            if (f != null) return f.GetValue(target);
-        }
-        return null;
-    }
+    public static object Field(object target, string field) { return Scenes.FieldOf(target, field).GetValue(target); }
 }
