@@ -38,6 +38,12 @@ namespace UnityEngine
             catch (ArgumentException e) { Debug.LogError(name + ": " + e.Message); }
         }
 
+        /// <summary>Sends an engine message to the running scripts of one object.</summary>
+        internal static void Send(GameObject go, string message, object arg = null)
+        {
+            foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>()) if (m.running) Call(m, message, arg);
+        }
+
         internal static void Awaken(GameObject root)
         {
             foreach (Component c in components.ToList())
@@ -112,7 +118,7 @@ namespace UnityEngine
                 if (o is GameObject go)
                 {
                     go.transform.SetParent(null);
-                    foreach (Transform t in go.GetComponentsInChildrenAll()) Kill(t.gameObject);
+                    foreach (Transform t in go.SelfAndDescendants()) Kill(t.gameObject);
                 }
                 else if (o is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); components.Remove(c); }
                 else o.destroyed = true;
@@ -128,11 +134,11 @@ namespace UnityEngine
             foreach (Component c in go.components) { c.destroyed = true; components.Remove(c); }
         }
 
-        static IEnumerable<Transform> GetComponentsInChildrenAll(this GameObject go)
+        static IEnumerable<Transform> SelfAndDescendants(this GameObject go)
         {
             yield return go.transform;
             foreach (Transform child in go.transform.children.ToList())
-                foreach (Transform t in child.gameObject.GetComponentsInChildrenAll()) yield return t;
+                foreach (Transform t in child.gameObject.SelfAndDescendants()) yield return t;
         }
 
         /// <summary>Copies a hierarchy: fields are copied, references inside it point at the copies.</summary>

@@ -238,14 +238,14 @@ namespace UnityEngine
                 if (a.isTrigger || b.isTrigger)
                 {
                     string m = first ? "OnTriggerEnter" : "OnTriggerStay";
-                    Send(a.gameObject, m, b);
-                    Send(b.gameObject, m, a);
+                    Engine.Send(a.gameObject, m, b);
+                    Engine.Send(b.gameObject, m, a);
                 }
                 else
                 {
                     string m = first ? "OnCollisionEnter" : "OnCollisionStay";
-                    Send(a.gameObject, m, new Collision { collider = b });
-                    Send(b.gameObject, m, new Collision { collider = a });
+                    Engine.Send(a.gameObject, m, new Collision { collider = b });
+                    Engine.Send(b.gameObject, m, new Collision { collider = a });
                 }
             }
             touching = now;
@@ -271,12 +271,6 @@ namespace UnityEngine
         static (Collider, Collider) Pair(Collider a, Collider b)
         {
             return Engine.components.IndexOf(a) < Engine.components.IndexOf(b) ? (a, b) : (b, a);
-        }
-
-        static void Send(GameObject go, string message, object arg)
-        {
-            foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
-                if (m.running) Engine.Call(m, message, arg);
         }
 
         internal static void Clear() { touching.Clear(); }

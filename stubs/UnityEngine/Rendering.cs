@@ -19,14 +19,9 @@ namespace UnityEngine
             if (main != null && Physics.Raycast(main.transform.position, main.transform.forward, out RaycastHit hit, Mathf.Infinity))
                 now = hit.collider.gameObject;
             if (ReferenceEquals(now, underMouse)) return;
-            if (underMouse != null) Send(underMouse, "OnMouseExit");
+            if (underMouse != null) Engine.Send(underMouse, "OnMouseExit");
             underMouse = now;
-            if (now != null) Send(now, "OnMouseEnter");
-        }
-
-        static void Send(GameObject go, string message)
-        {
-            foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>()) if (m.running) Engine.Call(m, message);
+            if (now != null) Engine.Send(now, "OnMouseEnter");
         }
     }
 
