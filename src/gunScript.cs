@@ -75,6 +75,7 @@ public class gunScript : weapon
     public AmmoRef ammoType2;
     protected virtual void Awake() {
         clip_maxP = clip_max;
+        clip = clip_max;
     }
     protected virtual void Start() {
         type = weaponType.Gun;

@@ -48,6 +48,8 @@ public class MenuTests
         data.xp = 2000;
         data.unlockedGuns[3] = true;
         data.gunListLS = new[] { 7, 0 };
+        data.prevKey = KeyCode.Alpha1;
+        data.storedAmmo.Add(GameManager.ammosort.Ammo10mm, 31);
         data.storedAmmo.Add(GameManager.ammosort.Ammo762, 44);
         Handler.Save(data);
         World.Menu(keepSave: true);
@@ -63,6 +65,9 @@ public class MenuTests
         Assert.Equal(2000, pm.xp);
         Assert.True(inv.unlockedList(3));
         Assert.Equal(7, ((int[])World.Field(inv, "gunListLS"))[0]);
+        // The held pistol shows its saved clip, and no clip left the stock on load.
+        Assert.Equal(7, inv.cGun_s.clip);
+        Assert.Equal(31, inv.getStoredAmmo[GameManager.ammosort.Ammo10mm]);
         Assert.Equal(44, inv.getStoredAmmo[GameManager.ammosort.Ammo762]);
     }
 
