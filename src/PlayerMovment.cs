@@ -222,6 +222,7 @@ public class PlayerMovment : MonoBehaviour, IDataPersistence
         stage = data.stage;
         transform.position = data.playerPosition;
         transform.rotation = data.playerRotation;
+        rotation.x = transform.eulerAngles.y;
         respawnPos = data.lastRespawnPos;
         diff = data.diff;
         playerXP = data.xp;

@@ -1,4 +1,5 @@
 // Stand-in for the game engine: the Transform hierarchy with local and world poses.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -55,6 +56,18 @@ namespace UnityEngine
         }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
+        /// <summary>The rotation as degrees in 0..360 about x, y and z, undoing Quaternion.Euler's order.</summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                Quaternion q = rotation;
+                float x = MathF.Asin(Mathf.Clamp(2 * (q.w * q.x - q.y * q.z), -1, 1));
+                float y = MathF.Atan2(2 * (q.x * q.z + q.w * q.y), 1 - 2 * (q.x * q.x + q.y * q.y));
+                float z = MathF.Atan2(2 * (q.x * q.y + q.w * q.z), 1 - 2 * (q.x * q.x + q.z * q.z));
+                return new Vector3((x * Mathf.Rad2Deg + 360) % 360, (y * Mathf.Rad2Deg + 360) % 360, (z * Mathf.Rad2Deg + 360) % 360);
+            }
+        }
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
         public void SetLocalPositionAndRotation(Vector3 localPosition, Quaternion localRotation)

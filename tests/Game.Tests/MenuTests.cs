@@ -43,6 +43,7 @@ public class MenuTests
         GameData data = new GameData(0, GameManager.difficulty.hard);
         data.stage = 2;
         data.playerPosition = new Vector3(5, 1, 5);
+        data.playerRotation = Quaternion.Euler(0, 90, 0);
         data.hp = 100;
         data.armor = 30;
         data.xp = 2000;
@@ -60,6 +61,10 @@ public class MenuTests
         PlayerMovment pm = World.Player.GetComponent<PlayerMovment>();
         NewInv inv = World.Player.GetComponent<NewInv>();
         Assert.Equal(5, pm.transform.position.x, 1);
+        // Facing is kept past the first frame, and mouse look turns on from it.
+        Assert.Equal(1, pm.transform.forward.x, 2);
+        World.Turn(90);
+        Assert.Equal(-1, pm.transform.forward.z, 2);
         Assert.Equal(100, pm.GetComponent<Health>().health);
         Assert.Equal(30, pm.GetComponent<Armor>().armor);
         Assert.Equal(2000, pm.xp);
