@@ -285,7 +285,7 @@ public class PlayerMovment : MonoBehaviour, IDataPersistence
         }
         else
         {
-            speed = 5;
+            speed = Lt | Rt ? speedTemp/3 : 5;
             updateFovs(75,currentfov);
         }
 

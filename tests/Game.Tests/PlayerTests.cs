@@ -62,11 +62,15 @@ public class PlayerTests
         EngineHost.Hold(KeyCode.Q);
         World.Frames(1);
         Assert.Equal(5f / 3, (float)World.Field(Pm, "speed"), 3);
-        World.Frames(30);
+        // Walking while the lean is held stays at a third of the speed.
+        World.Key(KeyCode.W, 30);
+        Assert.Equal(1.0f, World.Player.transform.position.z, 1);
         Assert.True(Pivot.localPosition.x < -1);
         Assert.True(Pivot.localRotation.z > 0.1f);
         EngineHost.Release(KeyCode.Q);
         World.Frames(30);
+        World.Key(KeyCode.W, 10);
+        Assert.Equal(2.0f, World.Player.transform.position.z, 1);
         Assert.Equal(0, Pivot.localPosition.x, 1);
         Assert.Equal(0, Pivot.localRotation.z, 1);
         World.Key(KeyCode.E);
