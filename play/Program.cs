@@ -87,6 +87,8 @@ public static class Program
         }
         Camera camera = Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
         if (camera != null) Console.WriteLine("Field of view: " + camera.fieldOfView.ToString("F1") + (camera.enabled ? "" : " (camera off)"));
+        foreach (Camera other in Object.FindObjectsOfType<Camera>().Where(c => c.enabled && c != camera))
+            Console.WriteLine(other.name + " camera on, field of view " + other.fieldOfView.ToString("F1"));
         PlayerMovment player = Object.FindObjectOfType<PlayerMovment>();
         if (player != null)
             Console.WriteLine("Player at " + player.transform.position + ", health " + player.GetComponent<Health>().health + ", armor " + player.GetComponent<Armor>().armor

@@ -117,6 +117,10 @@ public class gunScript : weapon
     protected override void Update()
     {
         base.Update();
+        // altClickFunction runs only while alt-click is held, so the scope camera goes off here.
+        if (!GameManager.AltFire && Scope != null) {
+            Scope.enabled = false;
+        }
         // Goes up by about 60 per second and is reset on each shot, so timeUntilNextFire works out
         // to roughly sixtieths of a second.
         cooldownSpeed += Time.deltaTime * 60;

@@ -93,6 +93,7 @@ public class WeaponTests
         EngineHost.Release(KeyCode.Mouse1);
         World.Frames(2);
         Assert.True(World.Get<Camera>("Camera").enabled);
+        Assert.False(World.Get<Camera>("Scope").enabled);
         Assert.Equal(5f, World.Player.GetComponent<PlayerMovment>().sensitivity);
         Assert.Equal(new Vector2(20, 20), World.Get<UnityEngine.UI.Image>("Crosshair").rectTransform.sizeDelta);
     }
