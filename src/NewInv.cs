@@ -268,8 +268,8 @@ public class NewInv : invSavable
                         cGun_s.updateClip(ints[count]);
                     }
                     // The remembered clip is written back only on frames where the clip can
-                    // change: fire, alt-fire used as fire, or reload.
-                    if (GameManager.Fire | (GameManager.AltFire & cGun_s.mouse1Use == gunScript.altFunction.AltFire) | GameManager.Reload)
+                    // change: fire, alt-fire used as fire, or reload, pressed or still in progress.
+                    if (GameManager.Fire | (GameManager.AltFire & cGun_s.mouse1Use == gunScript.altFunction.AltFire) | GameManager.Reload | reload)
                     {
                         ints[count] = cGun_s.clip;
                     }

@@ -105,9 +105,12 @@ public class WeaponTests
         Inv.getStoredAmmo[GameManager.ammosort.Ammo10mm] = 20;
         World.Key(KeyCode.Mouse0, 13);
         Assert.Equal(9, Inv.cGun_s.clip);
-        World.Key(KeyCode.R, 10);
+        // One frame of R reloads, and the reloaded clip stays.
+        World.Key(KeyCode.R);
+        World.Frames(5);
         Assert.Equal(12, Inv.cGun_s.clip);
         Assert.Equal(17, Inv.getStoredAmmo[GameManager.ammosort.Ammo10mm]);
+        World.Key(KeyCode.R, 10);
         Vector3 hand = World.Find("Hand").transform.position;
         Assert.True(Vector3.Distance(hand, World.Find("ReloadPose").transform.position) < Vector3.Distance(hand, World.Find("SidePose").transform.position));
         Inv.cGun_s.clip = 0;
