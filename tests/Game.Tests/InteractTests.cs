@@ -49,6 +49,7 @@ public class InteractTests
         Assert.Equal(2, World.Player.GetComponent<PlayerMovment>().stageLevel);
         string end = World.Get<textstuff>("EndText").GetComponent<TMPro.TextMeshProUGUI>().text;
         Assert.StartsWith("You Win!\nPlayer Level: 1\nTotal XP: 0\n Difficulty: 2", end);
+        World.Turn(-90);
         Use();
         World.Frames(2);
         Assert.NotNull(World.Find("MainMenu"));
