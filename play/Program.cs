@@ -85,9 +85,10 @@ public static class Program
             foreach (Image image in canvas.GetComponentsInChildren<Image>().Where(i => i.name.Contains("Crosshair")))
                 Console.WriteLine("  " + image.name + " size: " + image.rectTransform.sizeDelta);
         }
-        Camera camera = Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
+        Camera[] cameras = Object.FindObjectsOfType<Camera>();
+        Camera camera = cameras.FirstOrDefault(c => c.CompareTag("MainCamera"));
         if (camera != null) Console.WriteLine("Field of view: " + camera.fieldOfView.ToString("F1") + (camera.enabled ? "" : " (camera off)"));
-        foreach (Camera other in Object.FindObjectsOfType<Camera>().Where(c => c.enabled && c != camera))
+        foreach (Camera other in cameras.Where(c => c.enabled && c != camera))
             Console.WriteLine(other.name + " camera on, field of view " + other.fieldOfView.ToString("F1"));
         PlayerMovment player = Object.FindObjectOfType<PlayerMovment>();
         if (player != null)
