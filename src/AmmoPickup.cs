@@ -18,13 +18,12 @@ public class AmmoPickup : Pickup
 	}
 
     protected override void Update() {
-        // The timer is never reset, so after the first respawn time has passed a later pickup
-        // comes back on the very next frame.
-        _time += Time.deltaTime;
         if (pickedUp) {
-            // Deactivating the object also stops its Update, so this branch runs only once while
-            // it stays inactive.
-            gameObject.SetActive(false);
+            // The timer runs while the pickup is hidden. Its collider and renderers are turned off
+            // rather than the object, so this Update keeps running until it comes back.
+            _time += Time.deltaTime;
+            GetComponent<Collider>().enabled = false;
+            foreach (Renderer r in GetComponentsInChildren<Renderer>()) { r.enabled = false; }
 
             if (_time >= timeToRespawn)
             {
@@ -33,7 +32,9 @@ public class AmmoPickup : Pickup
         }
         else
         {
-            gameObject.SetActive(true);
+            GetComponent<Collider>().enabled = true;
+            foreach (Renderer r in GetComponentsInChildren<Renderer>()) { r.enabled = true; }
+            _time = 0;
         }
     }
 

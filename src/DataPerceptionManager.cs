@@ -143,7 +143,8 @@ public class DataPerceptionManager : MonoBehaviour
         }
         foreach (IDataPersistence dataPersistenceObject in interactables)
         {
-            found.Add(dataPersistenceObject);
+            // Pickups are MonoBehaviours too, so each is added once.
+            if (!found.Contains(dataPersistenceObject)) { found.Add(dataPersistenceObject); }
         }
         return found;
     }

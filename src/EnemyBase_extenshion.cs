@@ -153,7 +153,7 @@ public GameObject getplayer
                     try {
                         if (retreat.canExecute()) { retreat.execute(creatureLevel); }
                         if (attack.canExecute()) { attack.execute(creatureLevel); }
-                    } catch { attack.execute(creatureLevel); } 
+                    } catch { if (attack.canExecute()) { attack.execute(creatureLevel); } } 
                 }
                 
             }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Spawns enemies at a fixed interval while the number of tagged enemies inside its box is at or
-/// below the limit.
+/// Spawns enemies at a fixed interval while the number of tagged enemies inside its box is below
+/// the limit.
 /// </summary>
 public class EnemyFactory : MonoBehaviour
 {
@@ -22,9 +22,8 @@ public class EnemyFactory : MonoBehaviour
 
     private void Update()
     {
-        // OverlapBox takes half extents, so range 10 covers a 20 unit box, while the gizmo draws
-        // full size 10.
-        Collider[] maybeEnemies = Physics.OverlapBox(transform.position + positionOffset, range);
+        // OverlapBox takes half extents, so half the range covers the box the gizmo draws.
+        Collider[] maybeEnemies = Physics.OverlapBox(transform.position + positionOffset, range / 2);
 
         time += Time.deltaTime;
 
@@ -34,9 +33,8 @@ public class EnemyFactory : MonoBehaviour
             if (maybeEnemies[i].gameObject.tag == "Enemy") { enemyCount++; }
         }
 
-        // Because the test is <=, up to limit + 1 enemies can be counted in the box, e.g. 6 with
-        // limit 5.
-        if(enemyCount <= limit)
+        // Spawning stops once the box holds limit enemies.
+        if(enemyCount < limit)
         {
             spawnenemy();
         }
@@ -48,9 +46,8 @@ public class EnemyFactory : MonoBehaviour
         {
             if (spawnWithOffset)
             {
-                // The offset is used without the factory position here, so the spawn point is in
-                // world space.
-                position = positionOffset + new Vector3(Random.Range(0f, range.x/2),Random.Range(0f, range.y/2), Random.Range(0f, range.z/2));
+                // A random point inside the box the gizmo draws.
+                position = transform.position + positionOffset + new Vector3(Random.Range(-range.x/2, range.x/2),Random.Range(-range.y/2, range.y/2), Random.Range(-range.z/2, range.z/2));
             }
             else { position = transform.position + new Vector3(0, 0, 0); }
             GameObject EnemyGO = Instantiate(enemyGO, position, Quaternion.identity);

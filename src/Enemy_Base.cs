@@ -26,6 +26,7 @@ public class Enemy_Base : MonoBehaviour
     public int damageAmmount = 1;
 
     private Coroutine attackCoroutine;
+    private Coroutine waitCoroutine;
 
     public Transform[] targets;
     private int targetIndex = 0;
@@ -55,7 +56,9 @@ public class Enemy_Base : MonoBehaviour
     {
         if(CampShutDown)
         {
-            // In camp mode only chase and attack run; no detection updates the flags.
+            // In camp mode only chase and attack run; the damage range picks between them.
+            Attacking = Vector3.Distance(transform.position, player.transform.position) < damageRadius;
+            Chasing = !Attacking;
             if (Chasing) { chase(); } else if (Attacking && attackCoroutine == null) { attack(); }
             return;
         }
@@ -63,13 +66,13 @@ public class Enemy_Base : MonoBehaviour
         playerDetection();
         if (!wait.get())
         {
-            // Only one state runs per frame in this priority, so summon and stun run only when the
-            // other states are all off.
+            // One of patrol, chase and attack runs per frame, in this priority; summon and stun
+            // run beside it.
             if(Patrolling) { patrol(); }
             else if (Chasing) { chase(); }
             else if (Attacking && attackCoroutine == null) { attack(); }
-            else if (Summoned) { summon(); }
-            else if (stun.get()) { stunParticles.SetActive(stun.get());  stunned(); }
+            if (Summoned) { summon(); }
+            if (stun.get()) { stunParticles.SetActive(stun.get());  stunned(); }
         } else { waiting(); }
     }
 
@@ -83,9 +86,16 @@ public class Enemy_Base : MonoBehaviour
     private void waiting()
     {
         agent.isStopped = wait.get();
-        StartCoroutine(waitTime(2));
-        wait.toggleValue();
+        // The pause ends two seconds on, in pause; one pause runs at a time.
+        if (waitCoroutine == null) { waitCoroutine = StartCoroutine(pause(2)); }
+    }
+
+    IEnumerator pause(float time)
+    {
+        yield return new WaitForSeconds(time);
+        wait.set(false);
         agent.isStopped = wait.get();
+        waitCoroutine = null;
     }
 
     private void patrol()
@@ -99,7 +109,7 @@ public class Enemy_Base : MonoBehaviour
                 targetIndex++;
                 if (targetIndex >= targets.Length) { targetIndex = 0; }
                 agent.SetDestination(targets[targetIndex].position);
-                // Toggling wait makes the next frame call waiting before patrolling resumes.
+                // Toggling wait makes the next frames call waiting before patrolling resumes.
                 wait.toggleValue();
             }
         }catch { return; }
@@ -121,9 +131,10 @@ public class Enemy_Base : MonoBehaviour
 
     IEnumerator attacking(float time)
     {
-        // Realtime wait, so the attack interval ignores Time.timeScale.
-        yield return new WaitForSecondsRealtime(time);
-        pHealth.takeDamage(damageAmmount);
+        // Scaled time, so the attack interval stops while the game is paused.
+        yield return new WaitForSeconds(time);
+        // The hit lands only if the player is still in damage range.
+        if (Vector3.Distance(transform.position, player.transform.position) < damageRadius) { pHealth.takeDamage(damageAmmount); }
         attackCoroutine = null;
     }
 

@@ -16,14 +16,15 @@ public class ExplosiveRetreat_extenshion : extenshion
     public override void execute(int lvl)
     {
         base.execute(lvl);
-		// The fixed radius of 10 ignores the serialized radius, which is used only for the gizmo.
-		foreach (Collider col in Physics.OverlapSphere(transform.position, 10))
+		foreach (Collider col in Physics.OverlapSphere(transform.position, radius))
 		{
             Health h = null;
 			if(col.gameObject == master.getplayer)
 			{
 				try {
                     h = col.gameObject.GetComponent<Health>();
+                    if (h == null) { h = col.gameObject.GetComponentInChildren<Health>(); }
+                    if (h == null) { h = col.gameObject.GetComponentInParent<Health>(); }
                 } catch {
                     try {
                         h = col.gameObject.GetComponentInChildren<Health>();
@@ -52,9 +53,9 @@ public class ExplosiveRetreat_extenshion : extenshion
 			{
 				// The enemy is deactivated before damage is dealt, so it cannot trigger twice.
 				gameObject.SetActive(false);
-				// Integer division by 2 after rounding. For example, a distance of 0.4 at level 3
-				// rounds to 1 and gives 0 damage.
-				h.takeDamage(Mathf.RoundToInt(Vector3.Distance(transform.position,col.transform.position) * lvl) / 2);
+				// Damage falls with distance across the radius. For example, a distance of 0.4 with
+				// radius 3 at level 4 gives 5.
+				h.takeDamage(Mathf.RoundToInt((radius - Vector3.Distance(transform.position,col.transform.position)) * lvl / 2));
 			}
         }
     }

@@ -26,9 +26,10 @@ public class GameManager : MonoBehaviour
 
     public static int calculateLevel(float xp, difficulty diff)
     {
-        // Difficulty multiplies the root; e.g. 4200 xp on hard (2): sqrt(4) is 2, times 2 is 4,
-        // plus 1 gives level 5. Reordering the enum changes levels.
-        return Mathf.RoundToInt(Mathf.Sqrt(xp / 1050f) * (int)diff + 1f);
+        // Difficulty, offset by one as in PlayerMovment.difficulty, multiplies the root; e.g. 4200
+        // xp on hard (3): sqrt(4) is 2, times 3 is 6, plus 1 gives level 7. Reordering the enum
+        // changes levels.
+        return Mathf.RoundToInt(Mathf.Sqrt(xp / 1050f) * ((int)diff + 1) + 1f);
     }
 
     public static LayerMask GroundLayer

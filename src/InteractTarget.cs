@@ -34,9 +34,9 @@ public class InteractTarget : MonoBehaviour
 
     public virtual void weaponaltText(GunRef gun)
     {
-        // The description is saved and restored every call, so it is unchanged unless the weapon
-        // matches.
-        InteractionDescriptionTemp = InteractionDescription;
+        // The description is saved while it is not the alt text and restored every call, so it is
+        // unchanged unless the weapon matches.
+        if (InteractionDescriptionTemp == null || InteractionDescription != InteractionDescriptionWeaponAlt) { InteractionDescriptionTemp = InteractionDescription; }
         if (changeText && changeTextWeapon == gun) { InteractionDescription = InteractionDescriptionWeaponAlt; return; }
         InteractionDescription = InteractionDescriptionTemp;
     }

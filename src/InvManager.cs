@@ -252,7 +252,7 @@ public class InvManager : MonoBehaviour
     //equip the current gun of a slot
     private void invpart(GameObject[] GrefGO)
     {
-        // Uses count as the previous press left it; count is advanced or reset only after
+        // Uses count as the previous press of this slot left it; count is advanced or reset after
         // equipping.
         gun_go = GrefGO[count].GetComponent<gunScript>();
         gun_go.attach(hand, FirePoint);
@@ -268,6 +268,8 @@ public class InvManager : MonoBehaviour
         {
             if (Input.GetKeyDown(key))
             {
+                // Another slot starts from its first gun, so count fits its list.
+                if (prevKey != key) { count = 0; }
                 if (gun_go != null)
                 {
                     // The old gun is stored and hidden before the next one is equipped.

@@ -238,7 +238,7 @@ public class NewInv : invSavable
                 {
                     int[] arr;
                     arr = new int[guns.Length];
-                    for(int i = 0; i<ints.Length; i++)
+                    for(int i = 0; i<ints.Length && i<arr.Length; i++)
                     {
                         arr[i] = ints[i];
                     }

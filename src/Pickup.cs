@@ -32,13 +32,13 @@ public class Pickup : MonoBehaviour
 
     protected virtual void OnCollisionEnter(Collision collision)
     {
-        // Any collision or trigger contact collects, whatever the other object is.
-        collected();
+        // Only the player's contact collects.
+        if (collision.gameObject.CompareTag("Player")) { collected(); }
     }
 
     protected virtual void OnTriggerEnter(Collider other)
     {
-        collected();
+        if (other.gameObject.CompareTag("Player")) { collected(); }
     }
 
     ///<summary>

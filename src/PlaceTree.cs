@@ -38,6 +38,8 @@ public class PlaceTree : MonoBehaviour
 		}
 
 		selfTree = Instantiate(trees[Random.Range(0,trees.Length)],transform.position,Quaternion.identity);
+		// The tree is a child of the placer, so it follows the placer onto the ground.
+		selfTree.transform.parent = transform;
 		// Every spawned tree is scaled up twelvefold on all three axes.
 		selfTree.transform.localScale = new Vector3(selfTree.transform.localScale.x*12f,selfTree.transform.localScale.y*12f,selfTree.transform.localScale.z*12f);
 	}
@@ -51,9 +53,8 @@ public class PlaceTree : MonoBehaviour
 			// Crossing the local right axis with the ground normal gives a forward vector lying
 			// along the slope, so the tree tilts with the ground.
 			transform.rotation = Quaternion.LookRotation(Vector3.Cross(transform.TransformDirection(Vector3.right), hit.normal));
-			// Snaps to the origin of the object that was hit, not to the hit point, lifted 0.2
-			// units.
-			transform.position = target.position + new Vector3(0, 0.2f, 0);
+			// Snaps to the point that was hit, lifted 0.2 units.
+			transform.position = hit.point + new Vector3(0, 0.2f, 0);
 		}	
 	}
 }

@@ -255,14 +255,16 @@ public class PlayerMovment : MonoBehaviour, IDataPersistence
     {
         Camera temp;
         temp = GetComponentInChildren<Camera>();
+        // Eased once a frame, so the shared velocity steps once.
+        float eased = Mathf.SmoothDamp(fov,fovN,ref currentfovV,0.3f);
         //main
         if (temp.CompareTag("MainCamera"))
         {
-            temp.fieldOfView = Mathf.SmoothDamp(fov,fovN,ref currentfovV,0.3f);
+            temp.fieldOfView = eased;
         }
 
 
-        temp.GetComponentInChildren<Camera>().fieldOfView = Mathf.SmoothDamp(fov,fovN,ref currentfovV,0.3f);
+        temp.GetComponentInChildren<Camera>().fieldOfView = eased;
     }
 
     // Update is called once per frame

@@ -13,8 +13,8 @@ public class RetreatOnLowHealth_extenshion : extenshion
     public override void execute(int lvl)
     {
         base.execute(lvl);
-        // Searches for health pickups within 100 units of the player, not of this enemy.
-        var cols = Physics.OverlapSphere(master.getplayer.transform.position, 100);
+        // Searches for health pickups within 100 units of this enemy.
+        var cols = Physics.OverlapSphere(transform.position, 100);
 		List<Collider> cols_not_picked_up = new List<Collider>();
         foreach (Collider col in cols)
         {

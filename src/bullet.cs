@@ -81,10 +81,12 @@ public class bullet : MonoBehaviour
         // Player bullets never hurt the player and enemy bullets never hurt enemies, because the
         // bullet's side is checked against the tag.
         if (go.tag == "Player" && !playerBullet) {
-            // GetComponent returns null rather than throwing, so these fallbacks do not run, and h
-            // may be null when takeDamage is called.
+            // GetComponent returns null rather than throwing, so a null result goes on to the
+            // children and then the parents.
             try {
                 h = go.GetComponent<Health>();
+                if (h == null) { h = go.GetComponentInChildren<Health>(); }
+                if (h == null) { h = go.GetComponentInParent<Health>(); }
             } catch {
                 try {
                     h = go.GetComponentInChildren<Health>();
@@ -102,6 +104,8 @@ public class bullet : MonoBehaviour
         else if (go.tag == "Enemy" && playerBullet) {
             try {
                 h = go.GetComponent<Health>();
+                if (h == null) { h = go.GetComponentInChildren<Health>(); }
+                if (h == null) { h = go.GetComponentInParent<Health>(); }
             } catch {
                 try {
                     h = go.GetComponentInChildren<Health>();

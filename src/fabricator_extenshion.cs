@@ -47,9 +47,8 @@ public class fabricator_extenshion : extenshion
                 }
             }
         }
-        // Spawning is still allowed when the count equals the limit, so up to limit plus one
-        // enemies may be present.
-        return i <= limit;
+        // Spawning stops once the count reaches the limit.
+        return i < limit;
     }
     IEnumerator SpawnEnemy(int lvl)
     {
@@ -61,9 +60,8 @@ public class fabricator_extenshion : extenshion
         {
             if (spawnInSphear)
             {
-                // insideUnitSphere is centred on the world origin, not on this spawner, and can
-                // place the enemy above or below ground.
-                obj = Instantiate(enemyGO, Random.insideUnitSphere * spawnArea, Quaternion.identity);
+                // A point within spawnArea of this spawner, which can be above or below ground.
+                obj = Instantiate(enemyGO, transform.position + Random.insideUnitSphere * spawnArea, Quaternion.identity);
             }
             else
             {

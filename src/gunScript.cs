@@ -211,12 +211,12 @@ public class gunScript : weapon
                 Shoot(bullet);
             }
             cooldownSpeed = 0;
-            // recoilCooldown is set to 1 when a shot fires; the next frame without a shot drops it
-            // below 1, which resets accuracy to 0.
+            // recoilCooldown is set to 1 when a shot fires; a second of held fire without a shot
+            // drops it to 0, which resets accuracy to 0.
             recoilCooldown = 1f;
         } else {
             recoilCooldown -= Time.deltaTime;
-            if (recoilCooldown <= 1) {
+            if (recoilCooldown <= 0) {
                 accuracy = 0f;
             }
         }

@@ -23,8 +23,8 @@ public class gunScript_singleFire : gunScript
                     
                 }
             }
-        } catch {
-            Debug.Log("it's the weird error again ;(");
+        } catch (System.Exception e) {
+            Debug.Log("it's the weird error again ;( " + e.Message);
         }
 
     }

@@ -30,10 +30,13 @@ public class melee_extenshion : extenshion {
 	Coroutine attackCoroutine;
 	IEnumerator attacking(float time,int lvl)
 	{
-		// Real time ignores timeScale, so attacks continue while the game is paused.
-		yield return new WaitForSecondsRealtime(time);
-		// Damage lands after the delay even if the player has since moved out of range.
-		pHealth.takeDamage(damageAmmount*lvl);
+		// Scaled time, so the delay stops while the game is paused.
+		yield return new WaitForSeconds(time);
+		// Damage lands after the delay only if the player is still in range.
+		if (Vector3.Distance(transform.position,master.getplayer.transform.position) < damageRadius)
+		{
+			pHealth.takeDamage(damageAmmount*lvl);
+		}
 		try
         {
 			if(GetComponent<extenshion_animator>() != null)
@@ -50,7 +53,6 @@ public class melee_extenshion : extenshion {
 
 	void OnDrawGizmosSelected() {
 		Gizmos.color = Color.red;
-		// Draws twice the real damage radius.
-		Gizmos.DrawWireSphere(transform.position, damageRadius*2);
+		Gizmos.DrawWireSphere(transform.position, damageRadius);
 	}
 }

@@ -42,11 +42,11 @@ public class pickupArmor : Pickup
 
     protected override void OnCollisionEnter(Collision collision)
     {
-        // GetComponent returns null rather than throwing, so the fallbacks only run on an
-        // exception.
         try
         {
             target = collision.gameObject.GetComponent<Armor>();
+            if (target == null) { target = collision.gameObject.GetComponentInChildren<Armor>(); }
+            if (target == null) { target = collision.gameObject.GetComponentInParent<Armor>(); }
         }
         catch
         {
@@ -68,8 +68,8 @@ public class pickupArmor : Pickup
         if (target != null && target.getcurrentArmor < target.maxArmor)
         {
             target.heal(amount);
-            // The base call marks the pickup as taken.
-            base.OnCollisionEnter(collision);
+            // collected marks the pickup as taken, whoever was healed.
+            collected();
         }
     }
 
@@ -78,6 +78,8 @@ public class pickupArmor : Pickup
         try
         {
             target = other.gameObject.GetComponent<Armor>();
+            if (target == null) { target = other.gameObject.GetComponentInChildren<Armor>(); }
+            if (target == null) { target = other.gameObject.GetComponentInParent<Armor>(); }
         }
         catch
         {
@@ -98,7 +100,7 @@ public class pickupArmor : Pickup
         if (target != null && target.getcurrentArmor < target.maxArmor)
         {
             target.heal(amount);
-            base.OnTriggerEnter(other);
+            collected();
         }
     }
 

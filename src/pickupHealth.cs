@@ -44,9 +44,9 @@ public class pickupHealth : Pickup
     {
         try
         {
-            // GetComponent returns null rather than throwing, so the fallbacks only run on an
-            // exception.
             target = collision.gameObject.GetComponent<Health>();
+            if (target == null) { target = collision.gameObject.GetComponentInChildren<Health>(); }
+            if (target == null) { target = collision.gameObject.GetComponentInParent<Health>(); }
         }
         catch
         {
@@ -67,8 +67,8 @@ public class pickupHealth : Pickup
         if(target != null && target.getCurrentHealth < target.maxHealth)
         {
             target.heal(amount);
-            // The base call marks the pickup as taken.
-            base.OnCollisionEnter(collision);
+            // collected marks the pickup as taken, whoever was healed.
+            collected();
         }
     }
 
@@ -77,6 +77,8 @@ public class pickupHealth : Pickup
         try
         {
             target = other.gameObject.GetComponent<Health>();
+            if (target == null) { target = other.gameObject.GetComponentInChildren<Health>(); }
+            if (target == null) { target = other.gameObject.GetComponentInParent<Health>(); }
         }
         catch
         {
@@ -97,7 +99,7 @@ public class pickupHealth : Pickup
         if (target != null && target.getCurrentHealth < target.maxHealth)
         {
             target.heal(amount);
-            base.OnTriggerEnter(other);
+            collected();
         }
     }
 }

@@ -50,15 +50,14 @@ public class ranged_extenshion : extenshion {
 		// The ray starts at the enemy body, not the firepoint, and gives the bullet its aim point.
 		if (Physics.Raycast(transform.position, firepoint.rotation*Vector3.forward, out hit, Mathf.Infinity))
 		{
-			// The local rotation is used as a world rotation.
-			current_bullet = Instantiate(bullet, firepoint.position, firepoint.localRotation);
+			current_bullet = Instantiate(bullet, firepoint.position, firepoint.rotation);
 			bullet tmpBullet = current_bullet.GetComponent<bullet>();
             // Level adds flat damage on top of the prefab's value.
             tmpBullet.damagePerShot += lvl;
 			tmpBullet.hitPoint = hit.point;
 		}
 		else {
-			current_bullet = Instantiate(bullet,firepoint.position,firepoint.localRotation);
+			current_bullet = Instantiate(bullet,firepoint.position,firepoint.rotation);
 			bullet tmpBullet = current_bullet.GetComponent<bullet>();
             tmpBullet.damagePerShot += lvl;
 			// With nothing hit, the bullet aims 75 units ahead.

@@ -50,6 +50,23 @@ public class DamageTests
     }
 
     [Fact]
+    public void BulletsFindTheHealthOfATaggedPartsParent()
+    {
+        World.NewGame();
+        Health owner = new GameObject("Owner").AddComponent<Health>();
+        GameObject part = new GameObject("Part");
+        part.transform.SetParent(owner.transform);
+        part.transform.position = new Vector3(0, 1, 30);
+        part.tag = "Enemy";
+        part.AddComponent<BoxCollider>();
+        World.Frames(1);
+        Fire(PlayerBullet, new Vector3(0, 1, 27), new Vector3(0, 1, 30));
+        World.Frames(10);
+        Assert.Equal(75, owner.health);
+        Assert.Null(World.Find("PlayerBullet(Clone)"));
+    }
+
+    [Fact]
     public void ExplosiveBulletsHitDirectlyAndExplodeOnTheFloor()
     {
         StillEnemy();

@@ -82,6 +82,9 @@ public class EnemyTests
         Assert.Equal(240, player.health);
         World.Frames(100);
         Assert.Equal(229, player.health);
+        World.Key(KeyCode.Escape);
+        World.Frames(200);
+        Assert.Equal(229, player.health);
     }
 
     [Fact]
@@ -93,9 +96,15 @@ public class EnemyTests
         World.Frames(10);
         Assert.True(World.Player.GetComponent<Health>().health < 250);
         Assert.Equal(-1, Ranged.transform.forward.z, 1);
+        Assert.Equal(-1, World.Find("EnemyBullet(Clone)").transform.forward.z, 1);
         Ranged.transform.position = new Vector3(30, 1, 30.1f);
         World.Frames(20);
         Assert.InRange(Vector3.Distance(Ranged.transform.position, World.Player.transform.position), 0.2f, 0.5f);
+        Ranged.retreat = null;
+        World.Player.GetComponent<Health>().health = 4;
+        Ranged.transform.position = new Vector3(30, 1, 40);
+        World.Frames(10);
+        Assert.Equal(4, World.Player.GetComponent<Health>().health);
     }
 
     [Fact]
@@ -107,6 +116,9 @@ public class EnemyTests
         World.Frames(140);
         GameObject summoned = Clones.First(c => Vector3.Distance(c.transform.position, fabricator.transform.position) < 5);
         Assert.True(summoned.GetComponent<EnemyBase_extenshion>().Summoned);
+        Scenes.Set(fabricator.GetComponent<fabricator_extenshion>(), "spawnInSphear", true);
+        World.Frames(130);
+        Assert.Equal(2, Clones.Count(c => Vector3.Distance(c.transform.position, fabricator.transform.position) < 11));
     }
 
     [Fact]
@@ -130,6 +142,8 @@ public class EnemyTests
         World.Get<Health>("RangedEnemy").health = 20;
         World.Frames(80);
         Assert.False(Ranged.gameObject.activeSelf);
+        // Its shots leave the player at 3 health and the blast finishes it, so it respawns whole.
+        Assert.Equal(250, World.Player.GetComponent<Health>().health);
         Assert.Equal(30, Ranged.transform.position.x, 0);
     }
 
@@ -159,8 +173,10 @@ public class EnemyTests
     public void FactorySpawnsWhileItsBoxHoldsFew()
     {
         World.NewGame();
+        Scenes.Set(World.Get<EnemyFactory>("EnemyFactory"), "spawnWithOffset", true);
         World.Frames(100);
         Assert.True(Clones.Length >= 1);
+        Assert.All(Clones, c => Assert.InRange(c.transform.position.x, 18, 26));
         Assert.True(Clones.All(c => c.GetComponent<EnemyBase_extenshion>().Summoned));
         EnemyFactory factory = World.Get<EnemyFactory>("EnemyFactory");
         Scenes.Set(factory, "limit", 0);
@@ -181,13 +197,24 @@ public class EnemyTests
         Object.Instantiate(((gunScript)Scenes.guns[0].gun).ammoType.prefab, new Vector3(-23, 1, old.transform.position.z), Quaternion.identity)
             .GetComponent<bullet>().hitPoint = old.transform.position;
         World.Frames(3);
-        Assert.True(((toggle)World.Field(old, "stun")).get());
+        Assert.True(World.Find("stunParticles").activeSelf);
+        World.Frames(60);
+        Vector3 paused = old.transform.position;
+        World.Frames(50);
+        Assert.Equal(paused, old.transform.position);
+        World.Frames(60);
         PlayerAt(old.transform.position + new Vector3(5, 0, 0));
         Vector3 before = old.transform.position;
         World.Frames(10);
         Assert.True(old.transform.position.x > before.x + 0.5f);
+        old.Summoned = true;
+        World.Frames(1);
+        Assert.True(World.Find("spawnParticles").activeSelf);
         old.TurnHostile();
         Assert.True((bool)World.Field(old, "CampShutDown"));
+        PlayerAt(old.transform.position + new Vector3(1, 0, 0));
+        World.Frames(110);
+        Assert.Equal(99, World.Player.GetComponent<Armor>().armor);
     }
 
     [Fact]

@@ -86,5 +86,9 @@ public class InteractTests
         World.Key(KeyCode.Alpha1);
         World.Frames(2);
         Assert.Equal("Sign (F)\n\nNice pistol", World.Text("ScanText"));
+        World.Player.GetComponent<NewInv>().unlockGun(6);
+        World.Key(KeyCode.Alpha4);
+        World.Frames(2);
+        Assert.Equal("Sign (F)\n\nFind a gun", World.Text("ScanText"));
     }
 }

@@ -51,15 +51,24 @@ public class PickupTests
     public void AmmoPickupAddsItsAmountToTheStock()
     {
         World.NewGame();
+        World.Frames(150);
         Touch("AmmoPickup");
         Assert.Equal(30, Inv.getStoredAmmo[GameManager.ammosort.Ammo10mm]);
-        Assert.False(World.Find("AmmoPickup").activeSelf);
+        Assert.False(World.Get<Collider>("AmmoPickup").enabled);
+        World.Player.transform.position = Vector3.up;
+        World.Frames(100);
+        Assert.False(World.Get<Collider>("AmmoPickup").enabled);
+        World.Frames(60);
+        Assert.True(World.Get<Collider>("AmmoPickup").enabled);
     }
 
     [Fact]
     public void GunPickupUnlocksItsGunAndStaysHiddenOnceUnlocked()
     {
         World.NewGame();
+        World.Find("MeleeEnemy").transform.position = World.Find("CarbinePickup").transform.position;
+        World.Frames(2);
+        Assert.False(Inv.unlockedList(1));
         Touch("CarbinePickup");
         Assert.True(Inv.unlockedList(1));
         Assert.False(World.Find("CarbinePickup").activeSelf);

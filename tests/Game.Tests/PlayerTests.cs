@@ -133,8 +133,8 @@ public class PlayerTests
         Assert.Equal(15, Pm.xp);
         Pm.addXP(4200 - 15);
         World.Frames(1);
-        Assert.Equal(3, Pm.playerLevel);
-        Assert.Equal(300, World.Get<progressbar>("XPBar").max);
+        Assert.Equal(5, Pm.playerLevel);
+        Assert.Equal(500, World.Get<progressbar>("XPBar").max);
     }
 
     [Fact]

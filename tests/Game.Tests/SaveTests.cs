@@ -64,6 +64,7 @@ public class SaveTests
     [Fact]
     public void LevelFollowsXpAndDifficulty()
     {
-        Assert.Equal(5, GameManager.calculateLevel(4200, GameManager.difficulty.hard));
+        Assert.Equal(7, GameManager.calculateLevel(4200, GameManager.difficulty.hard));
+        Assert.Equal(3, GameManager.calculateLevel(4200, GameManager.difficulty.easy));
     }
 }

@@ -51,6 +51,7 @@ public class WeaponTests
         Assert.Equal(1, Count("PlayerBullet(Clone)"));
         World.Key(KeyCode.Mouse0, 29);
         Assert.Equal(7, Inv.cGun_s.clip);
+        Assert.True((float)World.Field(Inv.cGun_s, "accuracy") > 0.5f);
     }
 
     [Fact]
@@ -151,7 +152,9 @@ public class WeaponTests
     [Fact]
     public void MeleeSwingsBlocksAndHitsOncePerAttackSpeed()
     {
-        Holding(KeyCode.Alpha4, 6);
+        Holding(KeyCode.Alpha1, 6);
+        World.Key(KeyCode.Alpha4);
+        World.Frames(8);
         Animator animator = Inv.cGun_go.GetComponent<Animator>();
         Health enemy = World.Get<Health>("MeleeEnemy");
         World.Get<UnityEngine.AI.NavMeshAgent>("MeleeEnemy").isStopped = true;
@@ -169,8 +172,9 @@ public class WeaponTests
         World.Key(KeyCode.Mouse0);
         World.Frames(1);
         Assert.Equal(159, enemy.health);
-        World.Key(KeyCode.Mouse1);
+        World.Key(KeyCode.Mouse1, 20);
         Assert.True(animator.GetBool("Blocking"));
+        Assert.True(Vector3.Distance(World.Find("SidePose").transform.position, World.Find("Hand").transform.position) < 0.01f);
     }
 
     [Fact]
@@ -233,5 +237,9 @@ public class WeaponTests
         Assert.False(pistol.GetComponent<Renderer>().enabled);
         World.Key(KeyCode.Alpha2);
         Assert.Equal("Carbine(Clone)", legacy.gun_go.name);
+        World.Frames(1);
+        World.Key(KeyCode.Alpha2);
+        World.Key(KeyCode.Alpha1);
+        Assert.Equal("Pistol(Clone)", legacy.gun_go.name);
     }
 }

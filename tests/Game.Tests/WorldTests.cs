@@ -29,8 +29,12 @@ public class WorldTests
         GameObject[] trees = Object.FindObjectsOfType<Transform>().Where(t => t.name == "Tree(Clone)").Select(t => t.gameObject).ToArray();
         Assert.Equal(2, trees.Length);
         Assert.Equal(new Vector3(12, 12, 12), trees[0].transform.localScale);
-        Assert.Equal(new Vector3(20, 3, 20), trees[0].transform.position);
-        Assert.Equal(new Vector3(20, 0.7f, 20), World.Find("TreePlacer").transform.position);
+        Transform placer = World.Find("TreePlacer").transform;
+        Assert.Equal(new Vector3(20, 0.7f, 20), placer.position);
+        Assert.Equal(placer.position, trees[0].transform.position);
+        placer.position = new Vector3(20.5f, 3, 20.5f);
+        World.Frames(1);
+        Assert.Equal(new Vector3(20.5f, 0.7f, 20.5f), placer.position);
     }
 
     [Fact]
