@@ -37,10 +37,9 @@ public class gunHand : MonoBehaviour
 
         }
         gunW = inv.cGun_w;
-        gun = null; melee = null;
         try {
-            // Throws while gunW is null; the exception is swallowed. gun and melee are cleared
-            // first, so they only hold the weapon equipped now.
+            // Throws while gunW is null; the exception is swallowed. gun and melee keep their old
+            // values until overwritten.
             switch (gunW.getType) {
                 case weapon.weaponType.Gun:
                     gun = (gunScript)gunW;
