@@ -18,12 +18,13 @@ public class AmmoPickup : Pickup
 	}
 
     protected override void Update() {
+        // Its collider and renderers are hidden rather than the object, so this Update keeps
+        // running until it comes back.
+        GetComponent<Collider>().enabled = !pickedUp;
+        foreach (Renderer r in GetComponentsInChildren<Renderer>()) { r.enabled = !pickedUp; }
         if (pickedUp) {
-            // The timer runs while the pickup is hidden. Its collider and renderers are turned off
-            // rather than the object, so this Update keeps running until it comes back.
+            // The timer runs while the pickup is hidden.
             _time += Time.deltaTime;
-            GetComponent<Collider>().enabled = false;
-            foreach (Renderer r in GetComponentsInChildren<Renderer>()) { r.enabled = false; }
 
             if (_time >= timeToRespawn)
             {
@@ -32,8 +33,6 @@ public class AmmoPickup : Pickup
         }
         else
         {
-            GetComponent<Collider>().enabled = true;
-            foreach (Renderer r in GetComponentsInChildren<Renderer>()) { r.enabled = true; }
             _time = 0;
         }
     }
