@@ -228,10 +228,11 @@ public class InvManager : MonoBehaviour
             //reload
             if ((GameManager.Reload || gun_go.clip == 0) && stored_ammo != 0)
             {
-                // Takes the missing rounds from storage; e.g. clip 5 of 30 with 100 stored leaves
-                // 75 stored and 30 in the clip.
-                stored_ammo += gun_go.clip - clip_max;
-                gun_go.clip = clip_max;
+                // Takes the missing rounds from storage, as many as it holds; e.g. clip 5 of 30 with
+                // 100 stored leaves 75 stored and 30 in the clip, with 10 stored 0 and 15.
+                int refill = Mathf.Min(stored_ammo, clip_max - gun_go.clip);
+                stored_ammo -= refill;
+                gun_go.clip += refill;
             }
         }
         else

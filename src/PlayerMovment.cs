@@ -287,7 +287,7 @@ public class PlayerMovment : MonoBehaviour, IDataPersistence
         }
         else
         {
-            speed = Lt | Rt ? speedTemp/3 : 5;
+            speed = Lt | Rt ? speedTemp/3 : speedTemp;
             updateFovs(75,currentfov);
         }
 

@@ -75,6 +75,11 @@ public class PlayerTests
         Assert.Equal(0, Pivot.localRotation.z, 1);
         World.Key(KeyCode.E);
         Assert.Equal(5f / 3, (float)World.Field(Pm, "speed"), 3);
+        // Walking without a lean keeps the speed set on the player.
+        Scenes.FieldOf(Pm, "speedTemp").SetValue(Pm, 8f);
+        World.Frames(30);
+        World.Key(KeyCode.W, 10);
+        Assert.Equal(3.6f, World.Player.transform.position.z, 1);
     }
 
     [Fact]

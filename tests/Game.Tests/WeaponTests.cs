@@ -217,6 +217,12 @@ public class WeaponTests
         World.Key(KeyCode.R);
         Assert.Equal(12, legacy.gun_go.clip);
         Assert.Equal(97, legacy.stored_ammo);
+        // With less stored than the clip misses, the reload moves what is stored.
+        legacy.stored_ammo = 1;
+        World.Key(KeyCode.Mouse0, 13);
+        World.Key(KeyCode.R);
+        Assert.Equal(11, legacy.gun_go.clip);
+        Assert.Equal(0, legacy.stored_ammo);
     }
 
     [Fact]
