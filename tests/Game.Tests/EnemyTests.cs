@@ -176,13 +176,11 @@ public class EnemyTests
         Scenes.Set(World.Get<EnemyFactory>("EnemyFactory"), "spawnWithOffset", true);
         World.Frames(100);
         Assert.True(Clones.Length >= 1);
-        Assert.All(Clones, c => Assert.InRange(c.transform.position.x, 18, 26));
+        Assert.All(Clones, c => Assert.InRange(c.transform.position.x, 14, 30));
         Assert.True(Clones.All(c => c.GetComponent<EnemyBase_extenshion>().Summoned));
-        EnemyFactory factory = World.Get<EnemyFactory>("EnemyFactory");
-        Scenes.Set(factory, "limit", 0);
-        int count = Clones.Length;
-        World.Frames(300);
-        Assert.Equal(count, Clones.Length);
+        // The box holds the melee enemy and its clones on their patrol line, so it stops at the limit 4.
+        World.Frames(1100);
+        Assert.Equal(3, Clones.Length);
     }
 
     [Fact]

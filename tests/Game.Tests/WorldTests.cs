@@ -87,7 +87,7 @@ public class WorldTests
         System.Console.SetOut(console);
         string drawn = output.ToString();
         Assert.Contains("radius 10", drawn);
-        Assert.Contains("wire cube at (22.00, 1.00, 0.00) size (8.00, 1.00, 8.00)", drawn);
+        Assert.Contains("wire cube at (22.00, 1.00, 0.00) size (16.00, 2.00, 16.00)", drawn);
         Assert.Contains("cube at", drawn);
         Assert.Contains("sphere at", drawn);
         Assert.Contains("line from", drawn);
