@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
+using Unity.Mathematics;
 
 /// <summary>
 /// Legacy inventory: one held gun in gun_go. Number keys pick a type list, and repeated presses of
@@ -229,8 +230,8 @@ public class InvManager : MonoBehaviour
             if ((GameManager.Reload || gun_go.clip == 0) && stored_ammo != 0)
             {
                 // Takes the missing rounds from storage, as many as it holds; e.g. clip 5 of 30 with
-                // 100 stored leaves 75 stored and 30 in the clip, with 10 stored 0 and 15.
-                int refill = Mathf.Min(stored_ammo, clip_max - gun_go.clip);
+                // 100 stored leaves 75 stored and 30 in the clip, and with 10 stored, 0 and 15.
+                int refill = math.min(stored_ammo, clip_max - gun_go.clip);
                 stored_ammo -= refill;
                 gun_go.clip += refill;
             }

@@ -118,7 +118,6 @@ namespace UnityEngine
         public static int RoundToInt(float f) { return (int)MathF.Round(f, MidpointRounding.ToEven); }
         public static float Sqrt(float f) { return MathF.Sqrt(f); }
         public static float Abs(float f) { return MathF.Abs(f); }
-        public static int Min(int a, int b) { return a < b ? a : b; }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp(t, 0, 1); }
         /// <summary>A critically damped spring toward target that reaches it in about smoothTime.</summary>
