@@ -12,9 +12,9 @@ public class AmmoData<TValue> : ISerializationCallbackReceiver
     [SerializeField]
     int index;
 
-    AmmoData (int value)
+    AmmoData (int index)
     {
-        this.index = value;
+        this.index = index;
     }
 
     public void OnBeforeSerialize()

@@ -135,13 +135,13 @@ public class DataPerceptionManager : MonoBehaviour
     private List<IDataPersistence> findAllIDataPersistenceObjects()
     {
         List<IDataPersistence> found = new List<IDataPersistence>();
-        var interactables = FindObjectsOfType<Pickup>().OfType<IDataPersistence>();
+        var pickups = FindObjectsOfType<Pickup>().OfType<IDataPersistence>();
 
         foreach(IDataPersistence monobehavier in FindObjectsOfType<MonoBehaviour>().OfType<IDataPersistence>())
         {
             found.Add(monobehavier);
         }
-        foreach (IDataPersistence dataPersistenceObject in interactables)
+        foreach (IDataPersistence dataPersistenceObject in pickups)
         {
             // Pickups are MonoBehaviours too, so each is added once.
             if (!found.Contains(dataPersistenceObject)) { found.Add(dataPersistenceObject); }

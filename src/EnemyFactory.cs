@@ -50,8 +50,8 @@ public class EnemyFactory : MonoBehaviour
                 position = transform.position + positionOffset + new Vector3(Random.Range(-range.x/2, range.x/2),Random.Range(-range.y/2, range.y/2), Random.Range(-range.z/2, range.z/2));
             }
             else { position = transform.position + new Vector3(0, 0, 0); }
-            GameObject EnemyGO = Instantiate(enemyGO, position, Quaternion.identity);
-            EnemyGO.GetComponent<EnemyBase_extenshion>().Summoned = true;
+            GameObject enemy = Instantiate(enemyGO, position, Quaternion.identity);
+            enemy.GetComponent<EnemyBase_extenshion>().Summoned = true;
             // The timer resets only when a spawn happens, so time keeps growing while the box is
             // full.
             time = 0;

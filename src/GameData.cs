@@ -28,7 +28,7 @@ public class GameData
     private int gunlistSize = 14;
 
     //default values for a new save
-    public GameData(float hs, GameManager.difficulty a)
+    public GameData(float hs, GameManager.difficulty difficulty)
     {
         // The three clip arrays stay null here until saveData or newSaveData assigns them.
         playerPosition = new Vector3(0, 5, 0);
@@ -41,7 +41,7 @@ public class GameData
         stage = 1;
         armor = 100;
         hp = 250;
-        diff = a;
+        diff = difficulty;
         highscore = hs;
 
         //only the first gun starts unlocked

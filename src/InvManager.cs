@@ -167,12 +167,12 @@ public class InvManager : MonoBehaviour
         }
     }
 
-    private void sortBrain(ref GunRef[] gunRefs, int num, ref GameObject[] gunRefsGO)
+    private void sortBrain(ref GunRef[] gunRefs, int index, ref GameObject[] gunRefsGO)
     {
         System.Array.Resize(ref gunRefs, (gunRefs == null ? 0 : gunRefs.Length) + 1);
         System.Array.Resize(ref gunRefsGO, gunRefs.Length);
-        gunRefs[gunRefs.Length - 1] = gunList[num];
-        GameObject spawned = Instantiate(gunList[num].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
+        gunRefs[gunRefs.Length - 1] = gunList[index];
+        GameObject spawned = Instantiate(gunList[index].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
         gunRefsGO[gunRefsGO.Length - 1] = spawned;
     }
 

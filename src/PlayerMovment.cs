@@ -253,18 +253,17 @@ public class PlayerMovment : MonoBehaviour, IDataPersistence
     /// </summary>
     void updateFovs(int fovN,float fov)
     {
-        Camera temp;
-        temp = GetComponentInChildren<Camera>();
+        Camera camera = GetComponentInChildren<Camera>();
         // Eased once a frame, so the shared velocity steps once.
         float eased = Mathf.SmoothDamp(fov,fovN,ref currentfovV,0.3f);
         //main
-        if (temp.CompareTag("MainCamera"))
+        if (camera.CompareTag("MainCamera"))
         {
-            temp.fieldOfView = eased;
+            camera.fieldOfView = eased;
         }
 
 
-        temp.GetComponentInChildren<Camera>().fieldOfView = eased;
+        camera.GetComponentInChildren<Camera>().fieldOfView = eased;
     }
 
     // Update is called once per frame

@@ -2,17 +2,17 @@ using UnityEngine;
 
 public class door : MonoBehaviour 
 {
-    Quaternion newpos = Quaternion.Euler(0, 0, 0);
+    Quaternion newRotation = Quaternion.Euler(0, 0, 0);
     public GameObject doorOBJ;
     public void mode(toggle mode) {
         if(mode.get())
         {
             // Open is 90 degrees about Y and closed is 0, and Update eases the door toward the
             // chosen angle.
-            newpos = Quaternion.Euler(0, 90, 0);
+            newRotation = Quaternion.Euler(0, 90, 0);
             return;
         }
-        newpos = Quaternion.Euler(0, 0, 0);
+        newRotation = Quaternion.Euler(0, 0, 0);
     }
 
 
@@ -20,6 +20,6 @@ public class door : MonoBehaviour
     {
         // The blend factor is scaled by frame time, so the door eases into place rather than
         // snapping.
-        doorOBJ.transform.rotation = Quaternion.Lerp(doorOBJ.transform.rotation, newpos, Time.deltaTime * 15f);
+        doorOBJ.transform.rotation = Quaternion.Lerp(doorOBJ.transform.rotation, newRotation, Time.deltaTime * 15f);
     }
 }

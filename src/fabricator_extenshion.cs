@@ -36,19 +36,19 @@ public class fabricator_extenshion : extenshion
         // Counts other Enemy-tagged colliders in range, so an enemy with several colliders is
         // counted more than once.
         Collider[] cols = Physics.OverlapSphere(transform.position, spawnArea);
-        int i = 0;
+        int enemies = 0;
         foreach(Collider col in cols)
         {
             if(col.gameObject != gameObject)
             {
                 if(col.gameObject.tag == "Enemy")
                 {
-                    i++;
+                    enemies++;
                 }
             }
         }
         // Spawning stops once the count reaches the limit.
-        return i < limit;
+        return enemies < limit;
     }
     IEnumerator SpawnEnemy(int lvl)
     {

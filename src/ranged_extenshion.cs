@@ -41,8 +41,8 @@ public class ranged_extenshion : extenshion {
     {
         // Normalizing puts the point on the circle edge. A zero vector normalizes to zero and
         // yields the player's own position.
-        var vector2 = Random.insideUnitCircle.normalized * minRange;
-        return new Vector3(vector2.x, 0, vector2.y);
+        var point = Random.insideUnitCircle.normalized * minRange;
+        return new Vector3(point.x, 0, point.y);
     }
 
     protected virtual void Shoot(GameObject bullet, int lvl) {

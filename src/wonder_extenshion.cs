@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class wonder_extenshion : extenshion
 {
-    private Vector3 vector3;
+    private Vector3 offset;
 
     // Start is called before the first frame update
     protected override void Start()
@@ -33,8 +33,8 @@ public class wonder_extenshion : extenshion
         // Integer Range excludes the upper bound, so offsets fall in the range from -10·lvl to
         // 10·lvl minus one. At level 0 the range collapses to 0, so the destination stays in
         // place.
-        vector3 = new Vector3(Random.Range(-10 * lvl, 10 * lvl), 0, Random.Range(-10 * lvl, 10 * lvl));
-        master.getAgent.SetDestination(gameObject.transform.position + vector3);
+        offset = new Vector3(Random.Range(-10 * lvl, 10 * lvl), 0, Random.Range(-10 * lvl, 10 * lvl));
+        master.getAgent.SetDestination(gameObject.transform.position + offset);
     }
 
     void OnDrawGizmosSelected() 
