@@ -49,7 +49,7 @@ public class EnemyFactory : MonoBehaviour
                 // A random point inside the box the gizmo draws.
                 position = transform.position + positionOffset + new Vector3(Random.Range(-range.x/2, range.x/2),Random.Range(-range.y/2, range.y/2), Random.Range(-range.z/2, range.z/2));
             }
-            else { position = transform.position + new Vector3(0, 0, 0); }
+            else { position = transform.position; }
             GameObject enemy = Instantiate(enemyGO, position, Quaternion.identity);
             enemy.GetComponent<EnemyBase_extenshion>().Summoned = true;
             // The timer resets only when a spawn happens, so time keeps growing while the box is

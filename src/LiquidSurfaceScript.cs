@@ -18,7 +18,7 @@ public class LiquidSurfaceScript : MonoBehaviour
         pm = GameObject.Find("Player").GetComponent<PlayerMovment>();
 
         float offset = Time.time * speed;
-        GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(0, 1 * -offset));
+        GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(0, -offset));
     }
 
     private void OnTriggerStay(Collider other)

@@ -236,17 +236,12 @@ public class NewInv : invSavable
             {
                 try
                 {
-                    int[] arr;
-                    arr = new int[guns.Length];
-                    for(int i = 0; i<ints.Length && i<arr.Length; i++)
+                    int[] resized = new int[guns.Length];
+                    for(int i = 0; i<ints.Length && i<resized.Length; i++)
                     {
-                        arr[i] = ints[i];
+                        resized[i] = ints[i];
                     }
-                    ints = new int[arr.Length];
-                    for(int i = 0; i<arr.Length; i++)
-                    {
-                        ints[i] = arr[i];
-                    }
+                    ints = resized;
                     Debug.Log("fixing array");
                 }
                 catch
@@ -381,18 +376,16 @@ public class NewInv : invSavable
     /// </summary>
     void invisObjects(bool mode)
     {
-        Renderer[] comRen = cGun_go.GetComponentsInChildren<Renderer>();
-        foreach(Renderer b in comRen)
+        foreach(Renderer rend in cGun_go.GetComponentsInChildren<Renderer>())
         {
-            b.enabled = mode;
+            rend.enabled = mode;
         }
         
         try
         {
-            Light[] comLight = cGun_go.GetComponentsInChildren<Light>();
-            foreach(Light b in comLight)
+            foreach(Light light in cGun_go.GetComponentsInChildren<Light>())
             {
-                b.enabled = mode;
+                light.enabled = mode;
             }
         }
         catch

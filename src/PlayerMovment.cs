@@ -418,8 +418,7 @@ public class PlayerMovment : MonoBehaviour, IDataPersistence
     {
         //dispersion
         RaycastHit hit;
-        Quaternion q = transform.rotation;
-        q = Quaternion.RotateTowards(q, Random.rotation, Random.Range(0f, 3f));
+        Quaternion q = Quaternion.RotateTowards(transform.rotation, Random.rotation, Random.Range(0f, 3f));
         //return bullet z and x offset by 3 deg
         if(Physics.Raycast(transform.position, q * Vector3.forward, out hit, Mathf.Infinity))
         {
