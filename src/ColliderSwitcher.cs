@@ -30,7 +30,7 @@ public class ColliderSwitcher : MonoBehaviour
             if (GameManager.Crouch) {
             	crouching = false;
             	character.height = 2;
-            	character.center = new Vector3(0,0,0);
+            	character.center = Vector3.zero;
             }
 		}
         else

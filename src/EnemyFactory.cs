@@ -13,7 +13,7 @@ public class EnemyFactory : MonoBehaviour
     [SerializeField] private int limit = 5;
     [Header("Spawn Settings")]
     [SerializeField] private Vector3 range = new Vector3(10f,1,10f);
-    [SerializeField] private Vector3 positionOffset = new Vector3(0,0,0);
+    [SerializeField] private Vector3 positionOffset = Vector3.zero;
     [SerializeField] private bool spawnWithOffset;
     private Vector3 position;
 

@@ -86,7 +86,7 @@ public class InvManager : MonoBehaviour
             gunListLGO = new GameObject[gunListL.Length];
             for (int i = 0; i < gunListL.Length; i++)
             {
-                gunListLGO[i] = Instantiate(gunListL[i].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
+                gunListLGO[i] = Instantiate(gunListL[i].prefab, Vector3.zero, new Quaternion(0, 0, 0, 0));
             }
         }
         catch
@@ -98,7 +98,7 @@ public class InvManager : MonoBehaviour
             gunListMGO = new GameObject[gunListM.Length];
             for (int i = 0; i < gunListM.Length; i++)
             {
-                gunListMGO[i] = Instantiate(gunListM[i].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
+                gunListMGO[i] = Instantiate(gunListM[i].prefab, Vector3.zero, new Quaternion(0, 0, 0, 0));
             }
         }
         catch
@@ -110,7 +110,7 @@ public class InvManager : MonoBehaviour
             gunListHGO = new GameObject[gunListH.Length];
             for (int i = 0; i < gunListH.Length; i++)
             {
-                gunListHGO[i] = Instantiate(gunListH[i].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
+                gunListHGO[i] = Instantiate(gunListH[i].prefab, Vector3.zero, new Quaternion(0, 0, 0, 0));
             }
         }
         catch
@@ -122,7 +122,7 @@ public class InvManager : MonoBehaviour
             gunListSGO = new GameObject[gunListS.Length];
             for (int i = 0; i < gunListS.Length; i++)
             {
-                gunListSGO[i] = Instantiate(gunListS[i].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
+                gunListSGO[i] = Instantiate(gunListS[i].prefab, Vector3.zero, new Quaternion(0, 0, 0, 0));
             }
         }
         catch
@@ -134,7 +134,7 @@ public class InvManager : MonoBehaviour
             gunListGGO = new GameObject[gunListG.Length];
             for (int i = 0; i < gunListG.Length; i++)
             {
-                gunListGGO[i] = Instantiate(gunListG[i].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
+                gunListGGO[i] = Instantiate(gunListG[i].prefab, Vector3.zero, new Quaternion(0, 0, 0, 0));
             }
         }
         catch
@@ -146,7 +146,7 @@ public class InvManager : MonoBehaviour
             gunListUGO = new GameObject[gunListU.Length];
             for (int i = 0; i < gunListU.Length; i++)
             {
-                gunListUGO[i] = Instantiate(gunListU[i].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
+                gunListUGO[i] = Instantiate(gunListU[i].prefab, Vector3.zero, new Quaternion(0, 0, 0, 0));
             }
         }
         catch
@@ -158,7 +158,7 @@ public class InvManager : MonoBehaviour
             gunListMeleeGO = new GameObject[gunListMelee.Length];
             for (int i = 0; i < gunListMelee.Length; i++)
             {
-                gunListMeleeGO[i] = Instantiate(gunListMelee[i].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
+                gunListMeleeGO[i] = Instantiate(gunListMelee[i].prefab, Vector3.zero, new Quaternion(0, 0, 0, 0));
             }
         }
         catch
@@ -172,7 +172,7 @@ public class InvManager : MonoBehaviour
         System.Array.Resize(ref gunRefs, (gunRefs == null ? 0 : gunRefs.Length) + 1);
         System.Array.Resize(ref gunRefsGO, gunRefs.Length);
         gunRefs[gunRefs.Length - 1] = gunList[index];
-        GameObject spawned = Instantiate(gunList[index].prefab, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
+        GameObject spawned = Instantiate(gunList[index].prefab, Vector3.zero, new Quaternion(0, 0, 0, 0));
         gunRefsGO[gunRefsGO.Length - 1] = spawned;
     }
 
@@ -218,7 +218,7 @@ public class InvManager : MonoBehaviour
             {
                 hand.transform.position = ironSites.position;
                 // A zero size hides the crosshair while aiming.
-                crosshair.rectTransform.sizeDelta = new Vector2(0, 0);
+                crosshair.rectTransform.sizeDelta = Vector2.zero;
             }
             else
             {

@@ -117,14 +117,14 @@ public class NewInv : invSavable
                             switch(cGun_s.mouse1Use)
                             {
                                 case gunScript.altFunction.ScopeIn:
-                                    crosshair.rectTransform.sizeDelta = new Vector2(0f, 0f);
+                                    crosshair.rectTransform.sizeDelta = Vector2.zero;
                                     GetComponentInChildren<Camera>().enabled = false;
                                     GetComponentInChildren<PlayerMovment>().sensitivity = 0.5f;
                                     
                                     
                                     break;
                                 case gunScript.altFunction.IronSighs:
-                                    crosshair.rectTransform.sizeDelta = new Vector2(0f, 0f);
+                                    crosshair.rectTransform.sizeDelta = Vector2.zero;
                                     break;
 
                                 default:

@@ -118,14 +118,14 @@ public class PlayerMovment : MonoBehaviour, IDataPersistence
         if(Lt & !Input.GetKey(GameManager.TiltL))
         {
             headRotate.Rotate(Vector3.forward * -tiltAmmout, Space.Self);
-            headRotate.position = new Vector3(0,0,0);
+            headRotate.position = Vector3.zero;
             speed = speedTemp;
             Lt = false;
         }
         if(Rt & !Input.GetKey(GameManager.TiltR))
         {
             headRotate.Rotate(Vector3.forward * tiltAmmout, Space.Self);
-            headRotate.position = new Vector3(0,0,0);
+            headRotate.position = Vector3.zero;
             speed = speedTemp;
             Rt = false;
         }
@@ -342,7 +342,7 @@ public class PlayerMovment : MonoBehaviour, IDataPersistence
             {
                 crouching = false;
                 character.height = 2f;
-                character.center = new Vector3(0,0,0);
+                character.center = Vector3.zero;
             }
         }
         else

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class door : MonoBehaviour 
 {
-    Quaternion newRotation = Quaternion.Euler(0, 0, 0);
+    Quaternion newRotation = Quaternion.identity;
     public GameObject doorOBJ;
     public void mode(toggle mode) {
         if(mode.get())
@@ -12,7 +12,7 @@ public class door : MonoBehaviour
             newRotation = Quaternion.Euler(0, 90, 0);
             return;
         }
-        newRotation = Quaternion.Euler(0, 0, 0);
+        newRotation = Quaternion.identity;
     }
 
 
