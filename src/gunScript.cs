@@ -230,9 +230,9 @@ public class gunScript : weapon
 
         // With maxSpreadAngle 4, accuracy 1.5 and timeTillMaxSpread 3 the spread is up to 2
         // degrees. Above full spread, Lerp clamps to maxSpreadAngle.
-        float random = Mathf.Lerp(0, maxSpreadAngle, accuracy / timeTillMaxSpread);
+        float spread = Mathf.Lerp(0, maxSpreadAngle, accuracy / timeTillMaxSpread);
 
-        orignalAim = Quaternion.RotateTowards(orignalAim, Random.rotation, Random.Range(0, random));
+        orignalAim = Quaternion.RotateTowards(orignalAim, Random.rotation, Random.Range(0, spread));
 
         RaycastHit hitInfo;
         // The bullet spawns with the unspread rotation; only hitPoint carries the spread.
