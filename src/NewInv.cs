@@ -236,12 +236,7 @@ public class NewInv : invSavable
             {
                 try
                 {
-                    int[] resized = new int[guns.Length];
-                    for(int i = 0; i<ints.Length && i<resized.Length; i++)
-                    {
-                        resized[i] = ints[i];
-                    }
-                    ints = resized;
+                    System.Array.Resize(ref ints, guns.Length);
                     Debug.Log("fixing array");
                 }
                 catch
